@@ -29,6 +29,7 @@ public class Gc_Accessories : MonoBehaviour {
         GoText_Coins = GameObject.Find("Text_Coins");
         GoText_Med = GameObject.Find("Text_Med");
         GoText_Armor = GameObject.Find("Text_Armor");
+        GoText_AirStrike = GameObject.Find("Text_AirStrike");
     }
         
         // Use this for initialization
@@ -107,7 +108,6 @@ public class Gc_Accessories : MonoBehaviour {
                     PlayerPrefs.SetInt("NumberOfCoins", NumberOfCoins);
                     int p = PlayerPrefs.GetInt("NumberOfAirStrikes");
                     PlayerPrefs.SetInt("NumberOfAirStrikes", p + 1);
-                    // GoText_AirStrike is never assigned in Awake, unlike the other text fields.
                     GoText_AirStrike.GetComponent<Text>().text = PlayerPrefs.GetInt("NumberOfAirStrikes").ToString();
                     GoText_Coins.GetComponent<Text>().text = PlayerPrefs.GetInt("NumberOfCoins").ToString();
                 }

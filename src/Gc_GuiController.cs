@@ -144,6 +144,7 @@ public class Gc_GuiController : MonoBehaviour
         { 
         ShowInterstitialAds();        
         } 
+        CurrentNumberOfEnemies = GameObject.FindGameObjectsWithTag("Enemy").Length;
         //Update for Game Level Win
         if((SpawningComplete == true) && (CurrentNumberOfEnemies == 0))
         {
@@ -384,9 +385,7 @@ public class Gc_GuiController : MonoBehaviour
 
          GoEnemies      = GameObject.FindGameObjectsWithTag("Enemy");
 
-         // The loop stops at Length-2, so the last enemy in the array is not checked in this pass.
-         // With only one enemy, the loop body never runs.
-         for(int i = 0; i <= GoEnemies.Length-2; i ++)      //For Each object
+         for(int i = 0; i <= GoEnemies.Length-1; i ++)      //For Each object
             {
             if(GoEnemies[i].name == "Marine_Troop_gun(Clone)" && KillingPossibleSoldier == true)
              {
@@ -402,12 +401,9 @@ public class Gc_GuiController : MonoBehaviour
              GoEnemies[i].GetComponent<EnemySoldierMovement>().KillEnemy(); 
              StartCoroutine(WaitForNextKillSoldier());   
              }
-    
-    
-            // This starts once per loop pass, so n enemies queue about n-1 vehicle sweeps that all
-            // run after 0.3 seconds.
-            StartCoroutine(DestroyVehiclesNow());
             }    
+            // Vehicles and helis are struck once, 0.3 seconds after the soldiers.
+            StartCoroutine(DestroyVehiclesNow());
         }
     }
     //Vheicle Destroyed Function

@@ -22,7 +22,7 @@ public class PlayerDamage : MonoBehaviour
     {
         // The divisor is fixed at 100, so the bar only matches MaxHealth when MaxHealth is 100.
         VisualHealth.fillAmount = CurrentHealth / 100;
-        HealthText.text = "Health: " + CurrentHealth;
+        HandleHealth();
     }
 
     /// <summary>

@@ -10,9 +10,10 @@ namespace Example
 {
     public static class Game
     {
-        static void Main()
+        // An argument names the scene to start in, as pressing Play in that scene in the editor.
+        static void Main(string[] args)
         {
-            Start();
+            Start(args.Length > 0 ? args[0] : "S1_MainMenu");
             string line;
             while (!Host.Quit && (line = Console.ReadLine()) != null && line.Trim() != "quit")
             {

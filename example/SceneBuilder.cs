@@ -312,7 +312,7 @@ namespace Example
             Capsule(Obj("EnemyPathCollider", vehicle, 0, 0, -2), 1, 2, 1);
             Destruction(vehicle, blast, 3, 2.8f, 5, 0.5f);
             GameObject gun = Obj("MiniGun", vehicle, 0, 2.5f, 0);
-            Launcher(gun, shot, 1, 40, 100000);
+            Launcher(gun, shot, 2, 40, 100000);
             vehicle.AddComponent<EnemyVehicleShooting>().MiniGun = gun.transform;
             foreach (float x in new[] { -1.2f, 1.2f })
             {
@@ -336,7 +336,7 @@ namespace Example
             heli.AddComponent<EnemyHeliMovement>().MidPoint = new Transform[0];
             Capsule(Obj("EnemyPathCollider", heli), 1.5f, 3, 0);
             Destruction(heli, blast, 3, 1.6f, 6, 0);
-            for (int i = 1; i <= 2; i++) Launcher(Obj("weapon_minigun" + i, heli, i == 1 ? -1.5f : 1.5f, -0.8f, 1), shot, 1.5f, 40, 100000);
+            for (int i = 1; i <= 2; i++) Launcher(Obj("weapon_minigun" + i, heli, i == 1 ? -1.5f : 1.5f, -0.8f, 1), shot, 3, 40, 100000);
             heli.AddComponent<EnemyHeliShooting>();
             return Host.Prefab(heli);
         }

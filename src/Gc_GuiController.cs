@@ -218,8 +218,8 @@ public class Gc_GuiController : MonoBehaviour
         }
 
         // Index 1 is the rocket launcher, so its ammo text is refreshed every frame while that
-        // weapon is selected.
-        if (CurrentWeaponIndex == 1)
+        // weapon is selected and the player is shown.
+        if (CurrentWeaponIndex == 1 && GoPlayer.activeSelf)
         {
             Ammo_Rocket.GetComponentInChildren<Text>().text = GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<WeaponLauncher>().Ammo.ToString();
         }

@@ -127,13 +127,22 @@ public class CombatTests
         Assert.Equal(0, soldier.GetComponentInChildren<EnemyInjury>().EnemyHealth);
     }
 
+    // Plays the end of the level: the air strike kills the soldiers and the tally shows.
+    static void StrikeAndWin()
+    {
+        Assert.True(Play.Until(() => Play.Find("GameController").GetComponent<Gc_GuiController>().SpawningComplete, 10));
+        Play.Do("press AirStrike");
+        Assert.True(Play.Until(() => Play.Find("Panel_LevelPassed"), 5));
+    }
+
     [Fact]
     public void ArmouredVehicleDrivesShootsAndBurns()
     {
         Play.Fresh();
         PlayerPrefs.SetInt("NumberOfArmorStrength", 1000);
-        Play.Start("S6_Lvl1_ArmyBase");
-        Assert.True(Play.Until(() => Play.Find(Kinds[2]), 20));
+        PlayerPrefs.SetInt("NumberOfAirStrikes", 1);
+        Play.Start("S5_Lvl1_Terrain");
+        Assert.True(Play.Until(() => Play.Find(Kinds[2]), 12));
         GameObject vehicle = Play.Find(Kinds[2]);
         Transform wheel = vehicle.transform.FindChild("Wheel");
         Quaternion turned = wheel.localRotation;
@@ -144,7 +153,7 @@ public class CombatTests
         turned = wheel.localRotation;
         WeaponLauncher gun = vehicle.transform.FindChild("MiniGun").GetComponent<WeaponLauncher>();
         int ammo = gun.Ammo;
-        Play.Do("wait 2");
+        Play.Do("wait 2.5");
         Assert.Equal(turned, wheel.localRotation);
         Assert.True(gun.Ammo < ammo);
 
@@ -154,6 +163,8 @@ public class CombatTests
         Assert.False(gun.gameObject.activeSelf);
         Assert.True(Play.Until(() => vehicle == null, 2));
         Assert.NotNull(Play.Find("Blast(Clone)"));
+        StrikeAndWin();
+        Assert.Equal("01 x 05 = 5", Play.Text("Text_VehiclesDestroyed"));
         Play.NoException();
     }
 
@@ -161,12 +172,13 @@ public class CombatTests
     public void HelicopterFliesShootsAndFalls()
     {
         Play.Fresh();
+        UnityEngine.Random.InitState(2);
         PlayerPrefs.SetInt("NumberOfArmorStrength", 1000);
-        Play.Start("S6_Lvl1_ArmyBase");
-        Assert.True(Play.Until(() => Play.Find(Kinds[3]), 20));
+        PlayerPrefs.SetInt("NumberOfAirStrikes", 1);
+        Play.Start("S5_Lvl1_Terrain");
+        Assert.True(Play.Until(() => Play.Find(Kinds[3]), 5));
         GameObject heli = Play.Find(Kinds[3]);
         WeaponLauncher[] guns = heli.GetComponentsInChildren<WeaponLauncher>();
-        int ammo = guns[0].Ammo + guns[1].Ammo;
         Assert.True(Play.Until(() => guns[0].Ammo < 100000 && guns[1].Ammo < 100000, 20));
         Assert.True(Vector3.Distance(heli.transform.position, Play.Find("HeliTrack1").transform.FindChild("EndPoint").position) < 12);
         Assert.True(heli.transform.position.y > 10);
@@ -177,6 +189,8 @@ public class CombatTests
         Assert.True(heli.GetComponent<Rigidbody>().useGravity);
         Assert.True(Play.Until(() => heli == null, 5));
         Assert.NotNull(Play.Find("Blast(Clone)"));
+        StrikeAndWin();
+        Assert.Equal("01 x 10 = 10", Play.Text("Text_HeliDestroyed"));
         Play.NoException();
     }
 

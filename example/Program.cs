@@ -99,7 +99,7 @@ namespace Example
             Text text = t.GetComponent<Text>();
             if (text) line += " \"" + text.text + "\"";
             Image image = t.GetComponent<Image>();
-            if (image) line += " fill " + image.fillAmount;
+            if (image) line += " fill " + image.fillAmount + " colour " + image.color;
             Button button = t.GetComponent<Button>();
             if (button) line += button.enabled ? " (button)" : " (button off)";
             Console.WriteLine(line);

@@ -8,11 +8,6 @@ public class CombatTests
 {
     static readonly string[] Kinds = { "Marine_Troop_gun(Clone)", "Marine_Troop_rifle(Clone)", "EnemyArmoredVehicle(Clone)", "EnemyHeli_Legacy(Clone)" };
 
-    static int Enemies()
-    {
-        return GameObject.FindGameObjectsWithTag("Enemy").Length;
-    }
-
     // The first soldier standing at its end point and shooting.
     static GameObject Standing()
     {
@@ -49,16 +44,16 @@ public class CombatTests
         PlayerPrefs.SetInt("NumberOfAirStrikes", 2);
         Gc_LevelController.LevelId = 2;
         Play.Start("S3_Lvl1_City");
-        Gc_GuiController gui = Play.Find("GameController").GetComponent<Gc_GuiController>();
-        Assert.True(Play.Until(() => Enemies() == 2, 10));
+        Gc_GuiController gui = Play.Gui();
+        Assert.True(Play.Until(() => Play.Enemies() == 2, 10));
         Play.Do("wait 10");
-        Assert.Equal(2, Enemies());
+        Assert.Equal(2, Play.Enemies());
         Assert.False(gui.SpawningComplete);
         Play.Do("press AirStrike");
-        Assert.True(Play.Until(() => Enemies() == 0, 4));
-        Assert.True(Play.Until(() => Enemies() == 1, 4));
+        Assert.True(Play.Until(() => Play.Enemies() == 0, 4));
+        Assert.True(Play.Until(() => Play.Enemies() == 1, 4));
         Assert.False(gui.SpawningComplete);
-        Assert.True(Play.Until(() => Enemies() == 2, 4));
+        Assert.True(Play.Until(() => Play.Enemies() == 2, 4));
         Assert.True(gui.SpawningComplete);
         Play.NoException();
     }
@@ -68,7 +63,7 @@ public class CombatTests
     {
         Play.Fresh();
         Play.Start("S3_Lvl1_City");
-        Assert.True(Play.Until(() => Enemies() == 1, 5));
+        Assert.True(Play.Until(() => Play.Enemies() == 1, 5));
         Play.Do("wait 0.1");
         GameObject soldier = GameObject.FindGameObjectWithTag("Enemy");
         bool gun = soldier.name == Kinds[0];
@@ -130,8 +125,7 @@ public class CombatTests
     // Plays the end of the level: the air strike kills the soldiers and the tally shows.
     static void StrikeAndWin()
     {
-        Assert.True(Play.Until(() => Play.Find("GameController").GetComponent<Gc_GuiController>().SpawningComplete, 10));
-        Play.Do("press AirStrike");
+        Play.Strike(10);
         Assert.True(Play.Until(() => Play.Find("Panel_LevelPassed"), 5));
     }
 

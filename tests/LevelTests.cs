@@ -10,23 +10,12 @@ public class LevelTests
         return Play.Find("Spawner").GetComponent<Spawner>();
     }
 
-    static Gc_GuiController Gui()
-    {
-        return Play.Find("GameController").GetComponent<Gc_GuiController>();
-    }
-
-    static int Enemies()
-    {
-        return GameObject.FindGameObjectsWithTag("Enemy").Length;
-    }
-
     // Plays level 1 of the city: the air strike ends it once the Spawner has sent all three soldiers.
     static void WinLevelOne()
     {
         PlayerPrefs.SetInt("NumberOfAirStrikes", 1);
         Play.Start("S3_Lvl1_City");
-        Assert.True(Play.Until(() => Gui().SpawningComplete, 15));
-        Play.Do("press AirStrike");
+        Play.Strike(15);
     }
 
     [Fact]
@@ -73,7 +62,7 @@ public class LevelTests
         Play.Do("wait 2");
         Assert.Null(Play.Find("Panel_LevelPassed"));
         Assert.True(Play.Until(() => Play.Find("Panel_LevelPassed"), 3));
-        Assert.Equal(0, Enemies());
+        Assert.Equal(0, Play.Enemies());
         Assert.Equal("3 x 02 = 6", Play.Text("Text_SoldiersKilled"));
         Assert.Equal("00 x 05 = 0", Play.Text("Text_VehiclesDestroyed"));
         Assert.Equal("00 x 10 = 0", Play.Text("Text_HeliDestroyed"));
@@ -96,17 +85,17 @@ public class LevelTests
         float time = Time.time;
         Play.Do("wait 5");
         Assert.Equal(time, Time.time);
-        Assert.Equal(0, Enemies());
+        Assert.Equal(0, Play.Enemies());
         Play.Do("press Button_Resume");
         Assert.NotNull(Play.Find("Player"));
         Assert.NotNull(Play.Find("Panel_InGame"));
         Assert.Equal(1, Time.timeScale);
         Play.Do("wait 4");
-        Assert.Equal(1, Enemies());
+        Assert.Equal(1, Play.Enemies());
         Play.Do("press Button_Pause", "press Button_Restart");
         Assert.Equal("S4_Lvl1_CityDestroyed", Application.loadedLevelName);
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal(0, Enemies());
+        Assert.Equal(0, Play.Enemies());
         Play.Do("press Button_Pause", "press Button_MainMenu");
         Assert.Equal("S1_MainMenu", Application.loadedLevelName);
     }
@@ -130,7 +119,7 @@ public class LevelTests
         {
             Play.Start(scenes[i]);
             Gc_LevelController.LevelId = levels[i];
-            Gui().FncButtonPress("Button_NextLevel");
+            Play.Gui().FncButtonPress("Button_NextLevel");
             Host.Frame();
             Assert.Equal(next[i], Application.loadedLevelName);
             Assert.True(Gc_LevelController.LevelId >= levels[i] + 1);
@@ -144,14 +133,14 @@ public class LevelTests
         PlayerPrefs.SetInt("NumberOfAirStrikes", 2);
         Play.Start("S3_Lvl1_City");
         // A lone soldier is struck too.
-        Assert.True(Play.Until(() => Enemies() == 1, 5));
+        Assert.True(Play.Until(() => Play.Enemies() == 1, 5));
         GameObject lone = GameObject.FindGameObjectWithTag("Enemy");
         Play.Do("press AirStrike", "wait 3.5");
         Assert.True(lone == null);
         Assert.Equal("1", Play.Text("Text_AirStrike"));
 
         Play.Start("S6_Lvl1_ArmyBase");
-        Assert.True(Play.Until(() => Play.Count("EnemyArmoredVehicle(Clone)") + Play.Count("EnemyHeli_Legacy(Clone)") >= 2 && Enemies() >= 4, 60));
+        Assert.True(Play.Until(() => Play.Count("EnemyArmoredVehicle(Clone)") + Play.Count("EnemyHeli_Legacy(Clone)") >= 2 && Play.Enemies() >= 4, 60));
         int vehicles = Play.Count("EnemyArmoredVehicle(Clone)");
         int helis = Play.Count("EnemyHeli_Legacy(Clone)");
         Play.Do("wait 0.1");

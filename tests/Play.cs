@@ -48,6 +48,23 @@ static class Play
         return Find(name).GetComponent<Text>().text;
     }
 
+    public static Gc_GuiController Gui()
+    {
+        return Find("GameController").GetComponent<Gc_GuiController>();
+    }
+
+    public static int Enemies()
+    {
+        return GameObject.FindGameObjectsWithTag("Enemy").Length;
+    }
+
+    // Once the Spawner has sent the level's last unit, strikes every enemy on the field.
+    public static void Strike(float seconds)
+    {
+        Assert.True(Until(() => Gui().SpawningComplete, seconds));
+        Do("press AirStrike");
+    }
+
     public static int Count(string name)
     {
         int count = 0;

@@ -96,7 +96,8 @@ public class MenuTests
     public void LevelsStayLockedUntilUnlocked()
     {
         Play.Fresh();
-        Play.Start("S2_SelectLevel");
+        Play.Start();
+        Play.Do("press StartGame");
         for (int level = 2; level <= 4; level++)
         {
             GameObject button = Play.Find("Button_Level" + level);
@@ -105,6 +106,7 @@ public class MenuTests
             Assert.Equal(50 / 255f, button.transform.FindChild("Image").GetComponent<Image>().color.g, 3);
         }
         Play.Do("press Button_Level2");
+        Assert.Contains("No active, enabled button Button_Level2", Play.Printed);
         Assert.Null(Play.Find("Panel_Level2_Description"));
 
         PlayerPrefs.SetString("Scene3State", "SceneUnlocked");

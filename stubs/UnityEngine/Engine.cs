@@ -117,6 +117,8 @@ public static class Host
         catch (Exception e) { LogException(e); }
         finally { building = false; }
         foreach (var c in live.FindAll(k => k.id > stamp)) if (c.go.activeInHierarchy) Wake(c);
+        // as in Unity, the new scene's Start has run before any input of its first frame
+        foreach (var c in live.FindAll(k => k.id > stamp)) if (c is MonoBehaviour mb && Runnable(mb) && !mb.started) { mb.started = true; Call(mb, "Start", null); }
         if (op != null) { op.progress = 1f; op.isDone = true; }
     }
 

@@ -77,7 +77,9 @@ public class EnemyVehicleMovement : MonoBehaviour {
         if (other.name == "EndPointVehicle")
         {
             EnemyReachedEndPoint = true;
-            GetComponent<EnemyVehicleShooting>().FncStartShooting();
+            // A vehicle already struck has its minigun hidden and does not start shooting.
+            EnemyVehicleShooting shooting = GetComponent<EnemyVehicleShooting>();
+            if (shooting.MiniGun.gameObject.activeSelf) shooting.FncStartShooting();
         }
     }
 

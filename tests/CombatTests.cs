@@ -136,6 +136,7 @@ public class CombatTests
         PlayerPrefs.SetInt("NumberOfArmorStrength", 1000);
         PlayerPrefs.SetInt("NumberOfAirStrikes", 1);
         Play.Start("S5_Lvl1_Terrain");
+        Vector3 end = Play.Find("EndPointVehicle").transform.position;
         Assert.True(Play.Until(() => Play.Find(Kinds[2]), 12));
         GameObject vehicle = Play.Find(Kinds[2]);
         Transform wheel = vehicle.transform.FindChild("Wheel");
@@ -143,7 +144,7 @@ public class CombatTests
         Play.Do("wait 0.5");
         Assert.NotEqual(turned, wheel.localRotation);
         Assert.True(Play.Until(() => Stopped(vehicle), 20));
-        Assert.True(Vector3.Distance(vehicle.transform.position, Play.Find("EndPointVehicle").transform.position) < 8);
+        Assert.True(Vector3.Distance(vehicle.transform.position, end) < 8);
         turned = wheel.localRotation;
         WeaponLauncher gun = vehicle.transform.FindChild("MiniGun").GetComponent<WeaponLauncher>();
         int ammo = gun.Ammo;
@@ -157,6 +158,19 @@ public class CombatTests
         Assert.False(gun.gameObject.activeSelf);
         Assert.True(Play.Until(() => vehicle == null, 2));
         Assert.NotNull(Play.Find("Blast(Clone)"));
+
+        // Struck on its way, the same vehicle of a new run drives on burning to its end point,
+        // starts no shooting there and blasts once.
+        UnityEngine.Random.InitState(1);
+        Play.Start("S5_Lvl1_Terrain");
+        Assert.True(Play.Until(() => Play.Find(Kinds[2]), 12));
+        vehicle = Play.Find(Kinds[2]);
+        Assert.True(Play.Until(() => Vector3.Distance(vehicle.transform.position, end) < 18, 20));
+        Play.Do("press Button_ChangeWeapon", "aim " + Kinds[2], "fire 0.1");
+        Assert.True(Play.Until(() => vehicle.transform.FindChild("Body").FindChild("Flame").gameObject.activeSelf, 2));
+        Assert.False(Stopped(vehicle));
+        Assert.True(Play.Until(() => Stopped(vehicle), 2));
+        Assert.True(Play.Until(() => vehicle == null, 2));
         StrikeAndWin();
         Assert.Equal("01 x 05 = 5", Play.Text("Text_VehiclesDestroyed"));
         Play.NoException();

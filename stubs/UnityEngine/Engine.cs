@@ -55,7 +55,7 @@ public static class Host
             Time.now += Time.deltaTime;
             Physics(Time.deltaTime);
             var mbs = live.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c);
-            foreach (var mb in mbs) if (Runnable(mb) && !mb.started) { mb.started = true; Call(mb, "Start", null); }
+            foreach (var mb in mbs) Begin(mb);
             foreach (var mb in mbs) if (Runnable(mb) && mb.started) Call(mb, "Update", null);
             for (int i = 0, n = routines.Count; i < n; i++)
             {
@@ -118,7 +118,7 @@ public static class Host
         finally { building = false; }
         foreach (var c in live.FindAll(k => k.id > stamp)) if (c.go.activeInHierarchy) Wake(c);
         // as in Unity, the new scene's Start has run before any input of its first frame
-        foreach (var c in live.FindAll(k => k.id > stamp)) if (c is MonoBehaviour mb && Runnable(mb) && !mb.started) { mb.started = true; Call(mb, "Start", null); }
+        foreach (var c in live.FindAll(k => k.id > stamp)) if (c is MonoBehaviour mb) Begin(mb);
         if (op != null) { op.progress = 1f; op.isDone = true; }
     }
 
@@ -287,6 +287,12 @@ public static class Host
         bool found = false;
         foreach (var c in g.components.ToArray()) if (c is MonoBehaviour mb && !mb.destroyed) found |= Call(mb, method, null);
         if (!found) Console.Out.WriteLine(noReceiver);
+    }
+
+    // Start, once, before the script's first Update.
+    static void Begin(MonoBehaviour mb)
+    {
+        if (Runnable(mb) && !mb.started) { mb.started = true; Call(mb, "Start", null); }
     }
 
     static bool Runnable(MonoBehaviour mb) => !mb.destroyed && mb.awoken && mb.enabled && Live(mb.go) && mb.go.activeInHierarchy;

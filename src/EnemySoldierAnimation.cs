@@ -62,7 +62,7 @@ public class EnemySoldierAnimation : MonoBehaviour {
                 //3 = MG_Die_squat
                 //4 = MG_Die_belly
 
-                int RandomDeathAnim = Random.Range(0, 4);
+                int RandomDeathAnim = Random.Range(0, 5);
                 GetComponent<Animation>().CrossFade(EnemyGunDeathAnimations[RandomDeathAnim]);
 
                 // Both soldier types are reported under "Soldiers".
@@ -72,7 +72,7 @@ public class EnemySoldierAnimation : MonoBehaviour {
 
             if (gameObject.name == "Marine_Troop_rifle(Clone)")
             {
-                int RandomDeathAnim = Random.Range(0, 3);
+                int RandomDeathAnim = Random.Range(0, 4);
                 GetComponent<Animation>().CrossFade(EnemyRifleDeathAnimations[RandomDeathAnim]);
                 Gc_GuiControllerScript.FncEnemyKilled("Soldiers");
                 StartCoroutine(WaitForDeathAnim());

@@ -53,7 +53,7 @@ public class EnemyVehicleDestruction : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.tag == "BulletRocketPlayer")
+        if (other.tag == "BulletRocketPlayer" && !Flame.activeSelf)
         {
             Flame.SetActive(true);
 

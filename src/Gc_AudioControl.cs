@@ -39,16 +39,23 @@ public class Gc_AudioControl : MonoBehaviour {
             break;
         }
 
-        // Sound is muted by turning off the player's AudioListener, which silences all audio heard
-        // through it, music included.
+        // Sound is muted by the listener's volume, which the music ignores, so the music setting
+        // still holds.
         switch (PlayerPrefs.GetInt("Sound"))
         {
             case 0:
-                Player.GetComponentInChildren<AudioListener>().enabled = false;
+                GameController.GetComponent<AudioSource>().ignoreListenerVolume = true;
+                AudioListener.volume = 0;
                 break;
             case 1:
                 Player.GetComponentInChildren<AudioListener>().enabled = true;
             break;
         }
+    }
+
+    // The listener's volume outlasts the scene, so the menus get their sound back.
+    void OnDestroy()
+    {
+        AudioListener.volume = 1;
     }
 }

@@ -140,7 +140,7 @@ public class Gc_GuiController : MonoBehaviour
     
     void Update()
     {
-        if(Input.GetKey(KeyCode.Escape) == true)
+        if(Input.GetKeyDown(KeyCode.Escape) == true)
         { 
         ShowInterstitialAds();        
         } 

@@ -58,9 +58,7 @@ public class Gc_MainMenu : MonoBehaviour
 
     void Update()
     {
-        // GetKey stays true while the key is held, so the ad request repeats every frame until the
-        // key is released.
-        if(Input.GetKey(KeyCode.Escape) == true)
+        if(Input.GetKeyDown(KeyCode.Escape) == true)
         {
         ShowInterstitialAds();
         Panel_MainMenu.SetActive(false);

@@ -66,7 +66,7 @@ public class Gc_SelectLevel : MonoBehaviour
     {
         if (GoogleAnalytics.instance)
         {
-            GoogleAnalytics.instance.LogScreen("Main Menu");
+            GoogleAnalytics.instance.LogScreen("Select Level");
         }
 
         // Scene2
@@ -111,9 +111,7 @@ public class Gc_SelectLevel : MonoBehaviour
     }
     void Update()
     {
-        // GetKey is true on every frame the key is held, so the advert request and scene load can
-        // be issued more than once.
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             ShowInterstitialAds();
             Application.LoadLevel(Scenes.mainMenu);

@@ -159,14 +159,14 @@ public class CombatTests
         Assert.True(Play.Until(() => vehicle == null, 2));
         Assert.NotNull(Play.Find("Blast(Clone)"));
 
-        // Struck on its way, the same vehicle of a new run drives on burning to its end point,
-        // starts no shooting there and blasts once.
+        // Struck on its way by two rockets, the same vehicle of a new run drives on burning to its
+        // end point, starts no shooting there and counts once.
         UnityEngine.Random.InitState(1);
         Play.Start("S5_Lvl1_Terrain");
         Assert.True(Play.Until(() => Play.Find(Kinds[2]), 12));
         vehicle = Play.Find(Kinds[2]);
         Assert.True(Play.Until(() => Vector3.Distance(vehicle.transform.position, end) < 18, 20));
-        Play.Do("press Button_ChangeWeapon", "aim " + Kinds[2], "fire 0.1");
+        Play.Do("press Button_ChangeWeapon", "aim " + Kinds[2], "fire 1.1");
         Assert.True(Play.Until(() => vehicle.transform.FindChild("Body").FindChild("Flame").gameObject.activeSelf, 2));
         Assert.False(Stopped(vehicle));
         Assert.True(Play.Until(() => Stopped(vehicle), 2));

@@ -170,6 +170,15 @@ public class LevelTests
         Play.Do("press MusicOn", "press SoundOn", "press StartGame", "press Button_Level1", "press StartGame", "wait 1");
         Assert.Equal("S3_Lvl1_City", Application.loadedLevelName);
         Assert.False(Play.Find("GameController").GetComponent<AudioSource>().enabled);
-        Assert.False(Play.Find("Player").GetComponentInChildren<AudioListener>().enabled);
+        Assert.Equal(0, AudioListener.volume);
+
+        // Sound off alone keeps the music heard, and leaving the level gives the sound back.
+        Play.Start();
+        Play.Do("press SoundOn", "press StartGame", "press Button_Level1", "press StartGame", "wait 1");
+        AudioSource music = Play.Find("GameController").GetComponent<AudioSource>();
+        Assert.True(music.enabled && music.ignoreListenerVolume);
+        Assert.True(Play.Find("Player").GetComponentInChildren<AudioListener>().enabled);
+        Play.Do("key Escape");
+        Assert.Equal(1, AudioListener.volume);
     }
 }

@@ -135,6 +135,7 @@ public class ParticleSystem : Component
 public class AudioSource : Behaviour
 {
     public AudioClip clip { get; set; }
+    public bool ignoreListenerVolume { get; set; }
     // Plays nothing: prints the clip's name.
     public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) => Console.Out.WriteLine("PlayClipAtPoint: " + clip.name);
 }
@@ -145,4 +146,7 @@ public class AudioClip : Object
     public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) => new AudioClip { name = name };
 }
 
-public class AudioListener : Behaviour { }
+public class AudioListener : Behaviour
+{
+    public static float volume { get; set; } = 1;
+}

@@ -68,6 +68,7 @@ public static class Host
                 if (c is Animation a && !a.destroyed && a.enabled && a.go.activeInHierarchy) a.Advance(Time.deltaTime);
             Boxes.Clear();
             foreach (var c in live.ToArray()) if (c is MonoBehaviour mb && Runnable(mb) && mb.started) Call(mb, "OnGUI", null);
+            Input.EndFrame();
             EndOfFrame();
         }
         finally { inFrame = false; }
@@ -197,6 +198,8 @@ public static class Host
             bool on = Live(g) && g.activeInHierarchy;
             foreach (var x in Tree(g, !on))
                 foreach (var c in x.components.ToArray()) if (c is MonoBehaviour mb) Disable(mb, true);
+            foreach (var x in Tree(g, true))
+                foreach (var c in x.components.ToArray()) if (c is MonoBehaviour mb && mb.awoken) Call(mb, "OnDestroy", null);
             if (g.transform.parentT is null) Roots.Remove(g); else g.transform.parentT.children.Remove(g.transform);
             foreach (var x in Tree(g, true)) { x.destroyed = true; foreach (var c in x.components) c.destroyed = true; }
         }

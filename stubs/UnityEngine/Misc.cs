@@ -69,11 +69,15 @@ public static class Input
 {
     static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
     static readonly HashSet<int> buttons = new HashSet<int>();
+    // Keys that went down since the last frame ended.
+    static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
     public static bool GetKey(KeyCode key) => keys.Contains(key);
+    public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
     public static bool GetMouseButton(int button) => buttons.Contains(button);
-    public static void SetKey(KeyCode key, bool down) { if (down) keys.Add(key); else keys.Remove(key); }
+    public static void SetKey(KeyCode key, bool down) { if (!down) keys.Remove(key); else if (keys.Add(key)) pressed.Add(key); }
     public static void SetMouseButton(int button, bool down) { if (down) buttons.Add(button); else buttons.Remove(button); }
-    internal static void Clear() { keys.Clear(); buttons.Clear(); }
+    internal static void EndFrame() => pressed.Clear();
+    internal static void Clear() { keys.Clear(); buttons.Clear(); pressed.Clear(); }
 }
 
 public static class Random

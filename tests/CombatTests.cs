@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J12 to J17, J22, J23: the Spawner's waves, the enemies, the player's weapons and damage.
+// The Spawner's waves, the enemies, the player's weapons and damage.
 public class CombatTests
 {
     static readonly string[] Kinds = { "Marine_Troop_gun(Clone)", "Marine_Troop_rifle(Clone)", "EnemyArmoredVehicle(Clone)", "EnemyHeli_Legacy(Clone)" };

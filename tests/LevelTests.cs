@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J11, J18 to J21: level rules, winning, the HUD's buttons, the air strike and the audio settings.
+// Level rules, winning, the HUD's buttons, the air strike and the audio settings.
 public class LevelTests
 {
     static Spawner Spawner()

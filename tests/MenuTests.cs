@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J1 to J10: the main menu, level select and the shop.
+// The main menu, level select and the shop.
 public class MenuTests
 {
     static int Interstitials()

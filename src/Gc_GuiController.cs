@@ -187,7 +187,7 @@ public class Gc_GuiController : MonoBehaviour
         int TotalEnemies        = SoldiersKilled + VehiclesDestroyed + HeliDestroyed;
         // Uses the same weighted sum as the total shown on screen. This is the amount added to the
         // saved coin balance.
-        int TotalEnemiesLevel7  = (SoldiersKilled *2) + (VehiclesDestroyed *5) + (HeliDestroyed *10);
+        int LevelCoins          = (SoldiersKilled *2) + (VehiclesDestroyed *5) + (HeliDestroyed *10);
 
         Text_TotalCoins.text    = ((SoldiersKilled *2) + (VehiclesDestroyed *5) + (HeliDestroyed *10)).ToString();
 
@@ -201,7 +201,7 @@ public class Gc_GuiController : MonoBehaviour
             if(IncreaseCoins == true)
             {
             IncreaseCoins       = false;
-            PlayerPrefs.SetInt("NumberOfCoins", NumberOfCoins + TotalEnemiesLevel7);
+            PlayerPrefs.SetInt("NumberOfCoins", NumberOfCoins + LevelCoins);
             }
         }
 

@@ -81,8 +81,7 @@ public class Gc_Accessories : MonoBehaviour {
                     PlayerPrefs.SetInt("NumberOfCoins", NumberOfCoins);
                     // The stock count is read again from PlayerPrefs, not cached, so changes made
                     // in another scene are kept.
-                    int k = PlayerPrefs.GetInt("NumberOfAids");
-                    PlayerPrefs.SetInt("NumberOfAids", k + 1);
+                    PlayerPrefs.SetInt("NumberOfAids", PlayerPrefs.GetInt("NumberOfAids") + 1);
                     Debug.Log("Number of Aid Kits: " + PlayerPrefs.GetInt("NumberOfAids"));
                     GoText_Med.GetComponent<Text>().text = PlayerPrefs.GetInt("NumberOfAids").ToString();
                     GoText_Coins.GetComponent<Text>().text = PlayerPrefs.GetInt("NumberOfCoins").ToString();
@@ -94,8 +93,7 @@ public class Gc_Accessories : MonoBehaviour {
                 {
                     NumberOfCoins -= 100;
                     PlayerPrefs.SetInt("NumberOfCoins", NumberOfCoins);
-                    int m = PlayerPrefs.GetInt("NumberOfArmorStrength");
-                    PlayerPrefs.SetInt("NumberOfArmorStrength", m + 100);
+                    PlayerPrefs.SetInt("NumberOfArmorStrength", PlayerPrefs.GetInt("NumberOfArmorStrength") + 100);
                     GoText_Armor.GetComponent<Text>().text = PlayerPrefs.GetInt("NumberOfArmorStrength").ToString();
                     GoText_Coins.GetComponent<Text>().text = PlayerPrefs.GetInt("NumberOfCoins").ToString();
                 }
@@ -106,8 +104,7 @@ public class Gc_Accessories : MonoBehaviour {
                 {
                     NumberOfCoins -= 150;
                     PlayerPrefs.SetInt("NumberOfCoins", NumberOfCoins);
-                    int p = PlayerPrefs.GetInt("NumberOfAirStrikes");
-                    PlayerPrefs.SetInt("NumberOfAirStrikes", p + 1);
+                    PlayerPrefs.SetInt("NumberOfAirStrikes", PlayerPrefs.GetInt("NumberOfAirStrikes") + 1);
                     GoText_AirStrike.GetComponent<Text>().text = PlayerPrefs.GetInt("NumberOfAirStrikes").ToString();
                     GoText_Coins.GetComponent<Text>().text = PlayerPrefs.GetInt("NumberOfCoins").ToString();
                 }

@@ -87,9 +87,8 @@ public class PlayerDamage : MonoBehaviour
         if (PlayerPrefs.GetInt(Names.NumberOfAids) > 0 && CurrentHealth < 100)
         {
             CurrentHealth = MaxHealth;
-            int AmmoTemp = PlayerPrefs.GetInt(Names.NumberOfAids);
-            PlayerPrefs.SetInt(Names.NumberOfAids, (AmmoTemp - 1));
-            Gc_GuiControllerScript.GoText_Aid.GetComponent<Text>().text = PlayerPrefs.GetInt(Names.NumberOfAids).ToString(); ;
+            PlayerPrefs.SetInt(Names.NumberOfAids, PlayerPrefs.GetInt(Names.NumberOfAids) - 1);
+            Gc_GuiControllerScript.GoText_Aid.GetComponent<Text>().text = PlayerPrefs.GetInt(Names.NumberOfAids).ToString();
         }
     }
     
